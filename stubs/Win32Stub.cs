@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -19,10 +18,10 @@ internal delegate bool EventProc(IntPtr hWnd, uint wMsg, uint wParam, uint lPara
 /// </summary>
 internal class GDObject
 {
-public int ID;
+public int ID, X, Y;
 public GDImageWindow Owner;
 public Bitmap Image;
-public int X, Y;
+public Size Size;
 public bool Visible, Scroll;
 public string Label = "";
 }
@@ -44,20 +43,6 @@ public GDImageWindow()
         | ControlStyles.OptimizedDoubleBuffer, true);
     }
 
-/// <summary>
-/// Where the background bitmap starts: properties 3 and 4 are its offsets in the control.
-/// </summary>
-public Point Offset
-    {
-    get
-        {
-        int q, r;
-        Properties.TryGetValue(3, out q);
-        Properties.TryGetValue(4, out r);
-        return new Point(q, r);
-        }
-    }
-
 protected override bool IsInputKey(Keys keyData)
     {
     return true;
@@ -65,38 +50,37 @@ protected override bool IsInputKey(Keys keyData)
 
 protected override void OnPaint(PaintEventArgs e)
     {
-    Point o = Offset;
     if (Background != null)
        {
-       e.Graphics.DrawImage(Background, -o.X, -o.Y, Background.Width, Background.Height);
+       e.Graphics.DrawImage(Background, 0, 0, Background.Width, Background.Height);
        }
     foreach (GDObject obj in Native.Objects)
         {
         if (obj.Owner == this && obj.Visible)
            {
-           e.Graphics.DrawImage(obj.Image, obj.X - o.X, obj.Y - o.Y, obj.Image.Width, obj.Image.Height);
+           e.Graphics.DrawImage(obj.Image, new Rectangle(new Point(obj.X, obj.Y), obj.Size));
            }
         }
     }
 
 protected override void OnMouseDown(MouseEventArgs e)
     {
-    Native.Mouse(this, e.Location);
+    Native.MouseWindow = this;
+    Native.MousePoint = e.Location;
     if (e.Button == MouseButtons.Left)
        {
        Focus();
-       GDObject obj = Native.ObjectAt(this, Native.MousePoint);
-       Native.FocusID = obj == null ? 0 : obj.ID;
-       Native.MovingID = Native.FocusID;
+       GDObject obj = Native.ObjectAt(this, e.Location);
+       Native.FocusID = Native.MovingID = obj == null ? 0 : obj.ID;
        if (obj != null)
           {
-          Native.Hold = new Point(Native.MousePoint.X - obj.X, Native.MousePoint.Y - obj.Y);
+          Native.Hold = new Point(e.X - obj.X, e.Y - obj.Y);
           }
-       Native.Send(this, Win32Message.LButtonDown, 0, e.Location);
+       Native.Send(this, Native.WM_LBUTTONDOWN, 0, e.Location);
        }
     else if (e.Button == MouseButtons.Right)
        {
-       Native.Send(this, Win32Message.RButtonDown, 0, e.Location);
+       Native.Send(this, Native.WM_RBUTTONDOWN, 0, e.Location);
        }
     }
 
@@ -106,11 +90,11 @@ protected override void OnMouseDown(MouseEventArgs e)
 /// </summary>
 protected override void OnMouseMove(MouseEventArgs e)
     {
-    Native.Mouse(this, e.Location);
-    if (Native.Send(this, Win32Message.MouseMove, 0, e.Location) == false && Native.MovingID != 0)
+    Native.MouseWindow = this;
+    Native.MousePoint = e.Location;
+    if (Native.Send(this, Native.WM_MOUSEMOVE, 0, e.Location) == false && Native.MovingID != 0)
        {
-       Native.ZD_SetObjectXY(Native.MovingID, Native.MousePoint.X - Native.Hold.X,
-           Native.MousePoint.Y - Native.Hold.Y, 0);
+       Native.ZD_SetObjectXY(Native.MovingID, e.X - Native.Hold.X, e.Y - Native.Hold.Y, 0);
        Invalidate();
        }
     }
@@ -126,23 +110,9 @@ protected override void OnMouseUp(MouseEventArgs e)
 protected override void OnKeyDown(KeyEventArgs e)
     {
     Native.KeyModifiers = e.Modifiers;
-    try
-        {
-        e.Handled = Native.Send(this, Win32Message.KeyDown, (uint)e.KeyCode, Point.Empty);
-        }
-    finally
-        {
-        Native.KeyModifiers = Keys.None;
-        }
+    e.Handled = Native.Send(this, Native.WM_KEYDOWN, (uint)e.KeyCode, Point.Empty);
+    Native.KeyModifiers = Keys.None;
     }
-}
-
-internal static class Win32Message
-{
-public const int KeyDown     = 0x0100;
-public const int MouseMove   = 0x0200;
-public const int LButtonDown = 0x0201;
-public const int RButtonDown = 0x0204;
 }
 
 [StructLayout(LayoutKind.Sequential)]
@@ -156,6 +126,7 @@ public int left, top, right, bottom;
 /// </summary>
 internal static class Native
 {
+public const int WM_KEYDOWN = 0x0100, WM_MOUSEMOVE = 0x0200, WM_LBUTTONDOWN = 0x0201, WM_RBUTTONDOWN = 0x0204;
 private const int GWLP_ID = -12;
 private static readonly IntPtr Desktop = new IntPtr(-1);
 private static int NextHandle = 0x1000;
@@ -180,29 +151,24 @@ private static GDImageWindow Window(IntPtr hCtrl)
     return (GDImageWindow)Control.FromHandle(hCtrl);
     }
 
+/// <summary>
+/// An ID that holds no object finds a loose one: it reads as 0 and moves nothing on screen.
+/// </summary>
 private static GDObject Find(int id)
     {
-    return Objects.Find(o => o.ID == id);
+    return Objects.Find(o => o.ID == id) ?? new GDObject();
     }
 
 /// <summary>
-/// Keeps which control the cursor is over, and where on its background bitmap.
-/// </summary>
-public static void Mouse(GDImageWindow w, Point p)
-    {
-    MouseWindow = w;
-    MousePoint = new Point(p.X + w.Offset.X, p.Y + w.Offset.Y);
-    }
-
-/// <summary>
-/// The topmost visible object of the control under a point of its background bitmap.
+/// The topmost visible object of the control under a point. Properties 3 and 4, the background's
+/// offsets in the control, stay 0, since the stand-in does not scroll.
 /// </summary>
 public static GDObject ObjectAt(GDImageWindow w, Point p)
     {
     for (int i = Objects.Count - 1; i >= 0; i--)
         {
         GDObject o = Objects[i];
-        if (o.Owner == w && o.Visible && new Rectangle(o.X, o.Y, o.Image.Width, o.Image.Height).Contains(p))
+        if (o.Owner == w && o.Visible && new Rectangle(new Point(o.X, o.Y), o.Size).Contains(p))
            {
            return o;
            }
@@ -232,6 +198,7 @@ private static GDObject AddObject(IntPtr hCtrl, int id, int x, int y, Bitmap ima
     obj.ID = id;
     obj.Owner = Window(hCtrl);
     obj.Image = image;
+    obj.Size = image.Size;
     obj.X = x;
     obj.Y = y;
     obj.Visible = (style & 1) != 0;
@@ -372,32 +339,22 @@ public static uint ZD_ColorARGB(byte AlphaChannel, int RGB)
 
 public static void ZD_SetObjectImageLabel(int ObjID, string zlabel)
     {
-    GDObject o = Find(ObjID);
-    if (o != null)
-       {
-       o.Label = zlabel;
-       }
+    Find(ObjID).Label = zlabel;
     }
 
 public static string ZD_GetObjectImageLabel(int ObjID)
     {
-    GDObject o = Find(ObjID);
-    return o == null ? "" : o.Label;
+    return Find(ObjID).Label;
     }
 
 public static void ZD_SetObjectScroll(int ObjID, bool TrueFalse)
     {
-    GDObject o = Find(ObjID);
-    if (o != null)
-       {
-       o.Scroll = TrueFalse;
-       }
+    Find(ObjID).Scroll = TrueFalse;
     }
 
 public static bool ZD_GetObjectScroll(int ObjID)
     {
-    GDObject o = Find(ObjID);
-    return o != null && o.Scroll;
+    return Find(ObjID).Scroll;
     }
 
 /// <summary>
@@ -407,14 +364,11 @@ public static void ZD_UsePngOpacity(int ObjID, bool TrueFalse)
     {
     }
 
-/// <summary>
-/// An ID that holds no object reads as 0,0 and does not move.
-/// </summary>
 public static void ZD_GetObjectXY(int ObjID, out int x, out int y)
     {
     GDObject o = Find(ObjID);
-    x = o == null ? 0 : o.X;
-    y = o == null ? 0 : o.Y;
+    x = o.X;
+    y = o.Y;
     }
 
 /// <summary>
@@ -423,13 +377,9 @@ public static void ZD_GetObjectXY(int ObjID, out int x, out int y)
 public static void ZD_SetObjectXY(int ObjID, int x, int y, int RedrawParent)
     {
     GDObject o = Find(ObjID);
-    if (o == null)
-       {
-       return;
-       }
     o.X = x;
     o.Y = y;
-    if (RedrawParent == -1)
+    if (RedrawParent == -1 && o.Owner != null)
        {
        o.Owner.Refresh();
        }
@@ -444,8 +394,8 @@ public static void ZD_GetObjectXYcapture(int ObjID, out int x, out int y)
 public static void ZD_GetObjectBound(int ObjID, out int BoundWidth, out int BoundHeight)
     {
     GDObject o = Find(ObjID);
-    BoundWidth = o == null ? 0 : o.Image.Width;
-    BoundHeight = o == null ? 0 : o.Image.Height;
+    BoundWidth = o.Size.Width;
+    BoundHeight = o.Size.Height;
     }
 
 /// <summary>
@@ -491,11 +441,12 @@ public static void ZI_UpdateWindow(IntPtr hCtrl, bool EraseFlag)
 public static IntPtr GetDlgItem(IntPtr hDlg, int nIDDlgItem)
     {
     Control parent = Control.FromHandle(hDlg);
+    int id;
     if (parent != null)
        {
        foreach (Control c in parent.Controls)
            {
-           if (GetDlgCtrlID(c.Handle) == nIDDlgItem)
+           if (ControlIDs.TryGetValue(c, out id) && id == nIDDlgItem)
               {
               return c.Handle;
               }
@@ -553,12 +504,7 @@ public static bool SetWindowText(IntPtr hWnd, string lpString)
 public static bool GetClientRect(IntPtr hWnd, ref RECT lpRect)
     {
     Control c = Control.FromHandle(hWnd);
-    if (c == null)
-       {
-       return false;
-       }
-    lpRect.left = 0;
-    lpRect.top = 0;
+    lpRect = new RECT();
     lpRect.right = c.ClientSize.Width;
     lpRect.bottom = c.ClientSize.Height;
     return true;

@@ -191,7 +191,7 @@ public static bool Send(GDImageWindow w, int wMsg, uint wParam, Point p)
     return (bool)d.DynamicInvoke(w.Handle, (uint)wMsg, wParam, lParam);
     }
 
-private static GDObject AddObject(IntPtr hCtrl, int id, int x, int y, Bitmap image, int style)
+private static void AddObject(IntPtr hCtrl, int id, int x, int y, Bitmap image, int style)
     {
     Objects.RemoveAll(o => o.ID == id);
     GDObject obj = new GDObject();
@@ -205,7 +205,6 @@ private static GDObject AddObject(IntPtr hCtrl, int id, int x, int y, Bitmap ima
     obj.Scroll = (style & 2) != 0;
     Objects.Add(obj);
     obj.Owner.Invalidate();
-    return obj;
     }
 
 // gdimage.dll

@@ -21,9 +21,16 @@ internal class GDObject
 public int ID, X, Y;
 public GDImageWindow Owner;
 public Bitmap Image;
-public Size Size;
 public bool Visible, Scroll;
 public string Label = "";
+
+/// <summary>
+/// The image's size; a loose object (see Native.Find) has none.
+/// </summary>
+public Size Size
+    {
+    get { return Image == null ? Size.Empty : Image.Size; }
+    }
 }
 
 /// <summary>
@@ -198,7 +205,6 @@ private static void AddObject(IntPtr hCtrl, int id, int x, int y, Bitmap image, 
     obj.ID = id;
     obj.Owner = Window(hCtrl);
     obj.Image = image;
-    obj.Size = image.Size;
     obj.X = x;
     obj.Y = y;
     obj.Visible = (style & 1) != 0;

@@ -117,7 +117,7 @@ private void InitializeComponent()
     this.Text = "AeroGlass";
     this.Resize += new System.EventHandler(this.FORM_Main_Resize);
     this.Shown += new System.EventHandler(this.FORM_Main_Resize);
-    this.Leave += new System.EventHandler(this.FORM_Main_Close);
+    this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FORM_Main_Close);
     this.GROUP_Use.ResumeLayout(false);
     this.ResumeLayout(false);
     this.PerformLayout();

@@ -364,8 +364,8 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
     }
     
 /// <summary>
-/// Wired to Leave. It deletes each loaded bitmap once and zeroes its slot, so a second call skips
-/// them.
+/// Wired to FormClosed. It deletes each loaded bitmap once and zeroes its slot, so a second call
+/// skips them.
 /// </summary>
 private void FORM_Main_Close(object sender, EventArgs e)
     {

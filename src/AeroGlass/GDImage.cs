@@ -30,23 +30,23 @@ public static IntPtr CreateControl(Control T, Int32 ID)
 public static IntPtr CreateZoomControl(Control T, Int32 ID)
     {  
     IntPtr Src = CreateControl(T, ID);
-    // Property 11 set to -1 is what separates this from a plain control.
-    global::GDImage.GI.ZI_SetProperty(Src, 11, -1);
+    // ZI_ZoomWindow set to -1 is what separates this from a plain control.
+    global::GDImage.GI.ZI_SetProperty(Src, global::GDImage.GI.ZI_ZoomWindow, -1);
     return Src;
     }
 
 public static IntPtr CreateThumbControl(Control T, Int32 ID)
     {
     IntPtr Src = CreateControl(T, ID);
-    // Property 7 set to -1 is what separates this from a plain control.
-    global::GDImage.GI.ZI_SetProperty(Src, 7, -1);
+    // ZI_FitToWindow set to -1 is what separates this from a plain control.
+    global::GDImage.GI.ZI_SetProperty(Src, global::GDImage.GI.ZI_FitToWindow, -1);
     return Src;
     }
 
 public static void GradiantVert(IntPtr hCtrl, Int32 TopColor, Int32 BottomColor)
     {
-    global::GDImage.GI.ZI_SetProperty(hCtrl, 5, TopColor);
-    global::GDImage.GI.ZI_SetProperty(hCtrl, 6, BottomColor);
+    global::GDImage.GI.ZI_SetProperty(hCtrl, global::GDImage.GI.ZI_GradientTop, TopColor);
+    global::GDImage.GI.ZI_SetProperty(hCtrl, global::GDImage.GI.ZI_GradientBottom, BottomColor);
     }
 }
 }

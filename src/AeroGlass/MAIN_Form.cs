@@ -102,7 +102,7 @@ private void AddSpriteToCtrl(IntPtr hCtrl)
          x = rnd.Next(0, GDImage_Ctrl_Template.Size.Width);
          y = rnd.Next(0, GDImage_Ctrl_Template.Size.Height);
          global::GDImage.GI.ZD_DrawBitmapToCtrl(hCtrl, x, y, SpriteBitmap[i], TransparentColor, 
-                              ID_OBJECT_SPRITE+s, 1);   
+                              ID_OBJECT_SPRITE+s, global::GDImage.GI.ZS_VISIBLE);   
          /* Add the sprites to the control*/
          }
     global::GDImage.GI.ZD_SetObjectImageLabel(ID_AERO_GLASS, "Aero glass");
@@ -125,7 +125,7 @@ private void AddSpriteToCtrl(IntPtr hCtrl)
     UInt32 TextColor = global::GDImage.GI.ZD_ColorARGB(200, Win32.Api.RGB(250,250,255)); 
     // The caption takes ID 9, the lowest ID in the glue range, so it moves with the sprites.
     global::GDImage.GI.ZD_DrawTextToCtrl(hCtrl, "GDImage Aero Glass", 20, 20, TextColor, 
-        Times_New_Roman, 40, ID_OBJECT_TEXT, 1, 1, 0);
+        Times_New_Roman, 40, ID_OBJECT_TEXT, global::GDImage.GI.ZS_VISIBLE, 1, global::GDImage.GI.ZD_TextHorzUp);
     global::GDImage.GI.ZD_SetObjectScroll(ID_OBJECT_TEXT, true);
     }
     
@@ -204,10 +204,10 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
                y = Win32.Api.HiWrd(lParam);
                /* The mouse pointer is the Control coordinates,
                * where is bitmap within this Control ? */
-               q = global::GDImage.GI.ZI_GetProperty(hWnd, 3);
-               // Properties 3 and 4 are added to the control coordinates to get bitmap
+               q = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Horizontal);
+               // ZI_Horizontal and ZI_Vertical are added to the control coordinates to get bitmap
                // coordinates, as the comment below explains.
-               r = global::GDImage.GI.ZI_GetProperty(hWnd, 4);
+               r = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Vertical);
                
                global::GDImage.GI.ZD_GetObjectXY(OverObjectID, out lx, out ly);
                global::GDImage.GI.ZD_GetObjectXYcapture(OverObjectID, out CaretXpos, out CaretYpos);
@@ -225,7 +225,7 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
                    if (newID != OverObjectID)   /* It needs to follow, not to move */
                        {
                        global::GDImage.GI.ZD_GetObjectXY(newID, out nx, out ny);
-                       global::GDImage.GI.ZD_SetObjectXY(newID, nx+DeltaX, ny+DeltaY, 0);
+                       global::GDImage.GI.ZD_SetObjectXY(newID, nx+DeltaX, ny+DeltaY, global::GDImage.GI.ZD_DRAW_DEFERRED);
                        }
                    }
                }
@@ -350,7 +350,7 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
             if (x != lx | y != ly)
                {
                lx = x; ly = y;
-               global::GDImage.GI.ZD_SetObjectXY(OverObjectID, x, y, -1);
+               global::GDImage.GI.ZD_SetObjectXY(OverObjectID, x, y, global::GDImage.GI.ZD_DRAW_REDRAW);
                }   
             msg = "Object " + OverObjectID + " coordinates " + lx + "," + ly;
             Win32.Api.SetWindowText(
@@ -413,39 +413,38 @@ private void BTN_Fit_Click(object sender, EventArgs e)
     Win32.Api.RECT Capture = new Win32.Api.RECT();
     
     Win32.Api.GetClientRect(ctrl, ref Capture);
-    x = global::GDImage.GI.ZI_GetProperty(ctrl, 3);
-    y = global::GDImage.GI.ZI_GetProperty(ctrl, 4);
+    x = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Horizontal);
+    y = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Vertical);
     // Note the order of the outputs: syy receives the glass width and sxx its height.
     global::GDImage.GI.ZD_GetObjectBound(ID_AERO_GLASS, out syy, out sxx);
-    // Centres the glass in the client area, offset by properties 3 and 4, and never places it
-    // below 0.
+    // Centres the glass in the client area, offset by ZI_Horizontal and ZI_Vertical, and never
+    // places it below 0.
     newX = Math.Max((Capture.right - syy) / 2 + x, 0);
     newY = Math.Max((Capture.bottom - sxx) / 2 + y, 0);
-    global::GDImage.GI.ZD_SetObjectXY(ID_AERO_GLASS, newX, newY, 0);
+    global::GDImage.GI.ZD_SetObjectXY(ID_AERO_GLASS, newX, newY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     
     global::GDImage.GI.ZD_GetObjectBound(ID_OBJECT_TEXT, out CanvasXsize, out CanvasYsize);
     ObjX = newX + Math.Max((syy - CanvasXsize) / 2, 0); 
-    // ID_OBJECT_SPRITE (10) is used here as a 10 px vertical offset from the glass top.
-    ObjY = newY + ID_OBJECT_SPRITE; 
-    global::GDImage.GI.ZD_SetObjectXY(ID_OBJECT_TEXT, ObjX, ObjY, 0);
+    ObjY = newY + 10; 
+    global::GDImage.GI.ZD_SetObjectXY(ID_OBJECT_TEXT, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
    
     global::GDImage.GI.ZD_GetObjectBound(ID_LIGHT, out CanvasXsize, out CanvasYsize);
     // Light sits on the glass's right edge, overlapping by 56% of its width and rising a third of
     // its height above the top.
     ObjX = newX + syy - (int)(CanvasXsize * .56); 
     ObjY = newY - (CanvasYsize / 3); 
-    global::GDImage.GI.ZD_SetObjectXY(ID_LIGHT, ObjX, ObjY, 0);
+    global::GDImage.GI.ZD_SetObjectXY(ID_LIGHT, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
 
     global::GDImage.GI.ZD_GetObjectBound(ID_TWIN, out CanvasXsize, out CanvasYsize);
     ObjX = newX - 20; 
     // Twin hangs 20 px left of the glass, with its bottom 5% of its height below the glass bottom.
     ObjY = newY + sxx - (int)(CanvasYsize * .95); 
-    global::GDImage.GI.ZD_SetObjectXY(ID_TWIN, ObjX, ObjY, 0);
+    global::GDImage.GI.ZD_SetObjectXY(ID_TWIN, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     
     global::GDImage.GI.ZD_GetObjectBound(ID_BRUSH, out CanvasXsize, out CanvasYsize);
     ObjX = newX + (int)Math.Max(((syy - CanvasXsize * .95) / 2), 0); 
     ObjY = newY + (int)Math.Max(((sxx - CanvasYsize * 1.1) / 2), 0); 
-    global::GDImage.GI.ZD_SetObjectXY(ID_BRUSH, ObjX, ObjY, 0);
+    global::GDImage.GI.ZD_SetObjectXY(ID_BRUSH, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     // Repaints once after all objects have been placed.
     global::GDImage.GI.ZI_UpdateWindow(ctrl, false);
     }

@@ -138,10 +138,10 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
     Boolean Done = false;
     String s, msg;
     int OverObjectID = 0;
-    int x,y,lx,ly,nx,ny, CaretXpos, CaretYpos, q, r, newID, DeltaX, DeltaY;
+    int x,y,lx,ly,nx,ny, CaretXpos, CaretYpos, ScrollX, ScrollY, newID, DeltaX, DeltaY;
     int CanvasXsize, CanvasYsize;
     Int16 Distancepx;
-    Win32.Api.RECT Capture = new Win32.Api.RECT();
+    Win32.Api.RECT ClientRect = new Win32.Api.RECT();
     
     // Events from any window other than the GDImage control are left unhandled.
     if (hWnd != Win32.Api.GetDlgItem(hFORM_Main, ID_CTRL))
@@ -204,18 +204,18 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
                y = Win32.Api.HiWrd(lParam);
                /* The mouse pointer is the Control coordinates,
                * where is bitmap within this Control ? */
-               q = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Horizontal);
+               ScrollX = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Horizontal);
                // ZI_Horizontal and ZI_Vertical are added to the control coordinates to get bitmap
                // coordinates, as the comment below explains.
-               r = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Vertical);
+               ScrollY = global::GDImage.GI.ZI_GetProperty(hWnd, global::GDImage.GI.ZI_Vertical);
                
                global::GDImage.GI.ZD_GetObjectXY(OverObjectID, out lx, out ly);
                global::GDImage.GI.ZD_GetObjectXYcapture(OverObjectID, out CaretXpos, out CaretYpos);
-               // The shift is taken from the cursor minus the capture offset, plus q and r, minus
-               // the sprite's stored position. For example, x=100, caret=10, q=0 and lx=80 give
-               // DeltaX=10.
-               DeltaX = (x - CaretXpos + q) - lx;
-               DeltaY = (y - CaretYpos + r) - ly;
+               // The shift is taken from the cursor minus the capture offset, plus ScrollX and
+               // ScrollY, minus the sprite's stored position. For example, x=100, caret=10,
+               // ScrollX=0 and lx=80 give DeltaX=10.
+               DeltaX = (x - CaretXpos + ScrollX) - lx;
+               DeltaY = (y - CaretYpos + ScrollY) - ly;
                /* To have the other objects following using the cursor relative coordinates on a bitmap,
                * the delta distance should considered the bitmap coordinates */
                for (newID = ID_FIRST; newID <= ID_LAST; newID++)
@@ -268,9 +268,9 @@ public static Boolean GDImageCallBack(IntPtr hWnd, UInt32 wMsg, UInt32 wParam, U
             else
                {
                Win32.Api.GetClientRect(
-                 Win32.Api.GetDlgItem(hFORM_Main, ID_CTRL), ref Capture);
-               CanvasXsize = Capture.right;
-               CanvasYsize = Capture.bottom;
+                 Win32.Api.GetDlgItem(hFORM_Main, ID_CTRL), ref ClientRect);
+               CanvasXsize = ClientRect.right;
+               CanvasYsize = ClientRect.bottom;
                }
             /*the move must stay in the parent area, that is, CanvasSize*/
             global::GDImage.GI.ZD_GetObjectBound(OverObjectID, out nx, out ny);
@@ -408,42 +408,41 @@ private void CHECK_Glue_CheckedChanged(object sender, EventArgs e)
 
 private void BTN_Fit_Click(object sender, EventArgs e)
     {
-    Int32 newX, newY, ObjX, ObjY, x, y, sxx, syy, CanvasXsize, CanvasYsize; 
+    Int32 newX, newY, ObjX, ObjY, ScrollX, ScrollY, GlassWidth, GlassHeight, BoundWidth, BoundHeight; 
     IntPtr ctrl = Win32.Api.GetDlgItem(hFORM_Main, ID_CTRL);
-    Win32.Api.RECT Capture = new Win32.Api.RECT();
+    Win32.Api.RECT ClientRect = new Win32.Api.RECT();
     
-    Win32.Api.GetClientRect(ctrl, ref Capture);
-    x = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Horizontal);
-    y = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Vertical);
-    // Note the order of the outputs: syy receives the glass width and sxx its height.
-    global::GDImage.GI.ZD_GetObjectBound(ID_AERO_GLASS, out syy, out sxx);
+    Win32.Api.GetClientRect(ctrl, ref ClientRect);
+    ScrollX = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Horizontal);
+    ScrollY = global::GDImage.GI.ZI_GetProperty(ctrl, global::GDImage.GI.ZI_Vertical);
+    global::GDImage.GI.ZD_GetObjectBound(ID_AERO_GLASS, out GlassWidth, out GlassHeight);
     // Centres the glass in the client area, offset by ZI_Horizontal and ZI_Vertical, and never
     // places it below 0.
-    newX = Math.Max((Capture.right - syy) / 2 + x, 0);
-    newY = Math.Max((Capture.bottom - sxx) / 2 + y, 0);
+    newX = Math.Max((ClientRect.right - GlassWidth) / 2 + ScrollX, 0);
+    newY = Math.Max((ClientRect.bottom - GlassHeight) / 2 + ScrollY, 0);
     global::GDImage.GI.ZD_SetObjectXY(ID_AERO_GLASS, newX, newY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     
-    global::GDImage.GI.ZD_GetObjectBound(ID_OBJECT_TEXT, out CanvasXsize, out CanvasYsize);
-    ObjX = newX + Math.Max((syy - CanvasXsize) / 2, 0); 
+    global::GDImage.GI.ZD_GetObjectBound(ID_OBJECT_TEXT, out BoundWidth, out BoundHeight);
+    ObjX = newX + Math.Max((GlassWidth - BoundWidth) / 2, 0); 
     ObjY = newY + 10; 
     global::GDImage.GI.ZD_SetObjectXY(ID_OBJECT_TEXT, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
    
-    global::GDImage.GI.ZD_GetObjectBound(ID_LIGHT, out CanvasXsize, out CanvasYsize);
+    global::GDImage.GI.ZD_GetObjectBound(ID_LIGHT, out BoundWidth, out BoundHeight);
     // Light sits on the glass's right edge, overlapping by 56% of its width and rising a third of
     // its height above the top.
-    ObjX = newX + syy - (int)(CanvasXsize * .56); 
-    ObjY = newY - (CanvasYsize / 3); 
+    ObjX = newX + GlassWidth - (int)(BoundWidth * .56); 
+    ObjY = newY - (BoundHeight / 3); 
     global::GDImage.GI.ZD_SetObjectXY(ID_LIGHT, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
 
-    global::GDImage.GI.ZD_GetObjectBound(ID_TWIN, out CanvasXsize, out CanvasYsize);
+    global::GDImage.GI.ZD_GetObjectBound(ID_TWIN, out BoundWidth, out BoundHeight);
     ObjX = newX - 20; 
     // Twin hangs 20 px left of the glass, with its bottom 5% of its height below the glass bottom.
-    ObjY = newY + sxx - (int)(CanvasYsize * .95); 
+    ObjY = newY + GlassHeight - (int)(BoundHeight * .95); 
     global::GDImage.GI.ZD_SetObjectXY(ID_TWIN, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     
-    global::GDImage.GI.ZD_GetObjectBound(ID_BRUSH, out CanvasXsize, out CanvasYsize);
-    ObjX = newX + (int)Math.Max(((syy - CanvasXsize * .95) / 2), 0); 
-    ObjY = newY + (int)Math.Max(((sxx - CanvasYsize * 1.1) / 2), 0); 
+    global::GDImage.GI.ZD_GetObjectBound(ID_BRUSH, out BoundWidth, out BoundHeight);
+    ObjX = newX + (int)Math.Max(((GlassWidth - BoundWidth * .95) / 2), 0); 
+    ObjY = newY + (int)Math.Max(((GlassHeight - BoundHeight * 1.1) / 2), 0); 
     global::GDImage.GI.ZD_SetObjectXY(ID_BRUSH, ObjX, ObjY, global::GDImage.GI.ZD_DRAW_DEFERRED);
     // Repaints once after all objects have been placed.
     global::GDImage.GI.ZI_UpdateWindow(ctrl, false);

@@ -23,8 +23,7 @@ public static IntPtr CreateControl(Control T, Int32 ID)
     { 
     // The native window is created on the template's parent at the template's bounds, so T must
     // already have a parent.
-    IntPtr hCtrl = global::GDImage.GI.ZI_CreateWindow(T.Parent.Handle, T.Location.X, T.Location.Y, T.Size.Width, T.Size.Height, ID);
-    return hCtrl;
+    return global::GDImage.GI.ZI_CreateWindow(T.Parent.Handle, T.Location.X, T.Location.Y, T.Size.Width, T.Size.Height, ID);
     }
  
 public static IntPtr CreateZoomControl(Control T, Int32 ID)

@@ -74,12 +74,10 @@ public MAIN_Form()
        hFORM_Main = Handle;
        /* Store a Handle to the main windows, to post messages to it from outside the objects */
        }
-    return;
     }
     
 private void AddSpriteToCtrl(IntPtr hCtrl)
     {
-    int s = 0;
     int x,y,sx,sy;
     // The all-ones value is passed through as the transparency argument of ZD_DrawBitmapToCtrl.
     uint TransparentColor = UInt32.MaxValue;
@@ -97,12 +95,11 @@ private void AddSpriteToCtrl(IntPtr hCtrl)
     // ID_AERO_GLASS to ID_BRUSH.
     for (int i = 0; i < SpriteBitmap.Length; i++)
          {
-         s = i+1;
          // Random positions fall within the template panel's size.
          x = rnd.Next(0, GDImage_Ctrl_Template.Size.Width);
          y = rnd.Next(0, GDImage_Ctrl_Template.Size.Height);
          global::GDImage.GI.ZD_DrawBitmapToCtrl(hCtrl, x, y, SpriteBitmap[i], TransparentColor, 
-                              ID_OBJECT_SPRITE+s, global::GDImage.GI.ZS_VISIBLE);   
+                              ID_OBJECT_SPRITE+i+1, global::GDImage.GI.ZS_VISIBLE);   
          /* Add the sprites to the control*/
          }
     global::GDImage.GI.ZD_SetObjectImageLabel(ID_AERO_GLASS, "Aero glass");

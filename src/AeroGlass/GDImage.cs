@@ -28,18 +28,18 @@ public static IntPtr CreateControl(Control T, Int32 ID)
  
 public static IntPtr CreateZoomControl(Control T, Int32 ID)
     {  
-    IntPtr Src = CreateControl(T, ID);
+    IntPtr hCtrl = CreateControl(T, ID);
     // ZI_ZoomWindow set to -1 is what separates this from a plain control.
-    global::GDImage.GI.ZI_SetProperty(Src, global::GDImage.GI.ZI_ZoomWindow, -1);
-    return Src;
+    global::GDImage.GI.ZI_SetProperty(hCtrl, global::GDImage.GI.ZI_ZoomWindow, -1);
+    return hCtrl;
     }
 
 public static IntPtr CreateThumbControl(Control T, Int32 ID)
     {
-    IntPtr Src = CreateControl(T, ID);
+    IntPtr hCtrl = CreateControl(T, ID);
     // ZI_FitToWindow set to -1 is what separates this from a plain control.
-    global::GDImage.GI.ZI_SetProperty(Src, global::GDImage.GI.ZI_FitToWindow, -1);
-    return Src;
+    global::GDImage.GI.ZI_SetProperty(hCtrl, global::GDImage.GI.ZI_FitToWindow, -1);
+    return hCtrl;
     }
 
 public static void GradiantVert(IntPtr hCtrl, Int32 TopColor, Int32 BottomColor)
